@@ -72,7 +72,7 @@ namespace ZalleVo
                                 dt = DateTime.ParseExact(sqlite_datareader["reissuedDate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture);
                                 dgvReport.Rows.Add(dgvReport.Rows.Count + 1, dt, sqlite_datareader["reissuedBy"].ToString(), "Item Reissue");
                             }
-                            else if (sqlite_datareader["returnDate"].ToString() != "")
+                            if (sqlite_datareader["returnDate"].ToString() != "")
                             {
                                 dt = DateTime.ParseExact(sqlite_datareader["returnDate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture);
                                 dgvReport.Rows.Add(dgvReport.Rows.Count + 1, dt, sqlite_datareader["returnedBy"].ToString(), "Item Return");
@@ -276,7 +276,7 @@ namespace ZalleVo
                             while (sqlite_datareader.Read())
                             {
                                 dt = DateTime.ParseExact(sqlite_datareader["payDate"].ToString(), "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                                dgvReport.Rows.Add(dgvReport.Rows.Count + 1, dt, "Payment Collection");
+                                dgvReport.Rows.Add(dgvReport.Rows.Count + 1, dt, sqlite_datareader["collctedBy"].ToString(), "Payment Collection");
 
                                 System.Windows.Forms.Application.DoEvents();
                             }

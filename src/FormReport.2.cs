@@ -54,7 +54,7 @@ namespace ZalleVo
                     helveticaBase = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, false);
                     PdfPTable pdfTable = new PdfPTable(dgvReport.ColumnCount);
                     PdfPCell pdfCell = null;
-                    Font font = new Font(helveticaBase, 9, Font.NORMAL, BaseColor.WHITE);
+                    Font font = new Font(helveticaBase, 9, iTextSharp.text.Font.NORMAL, BaseColor.White);
                     Font font2 = new Font(helveticaBase, 7);
                     int row = 0; int col = 0;
 
@@ -482,7 +482,7 @@ namespace ZalleVo
                     PdfPCell pdfCell = null;
                     // Header text is white 9-point type on the grid's header colour. Body text is
                     // 7-point in the default colour.
-                    Font font = new Font(helveticaBase, 9, Font.NORMAL, BaseColor.WHITE);
+                    Font font = new Font(helveticaBase, 9, iTextSharp.text.Font.NORMAL, BaseColor.White);
                     Font font2 = new Font(helveticaBase, 7);
                     int row = 0;
                     if (lstbReportType.SelectedItem.ToString() == "Borrower Data" || lstbReportType.SelectedItem.ToString() == "Items Data")
@@ -794,7 +794,7 @@ namespace ZalleVo
                 System.Drawing.Color backColor = dgvReport.ColumnHeadersDefaultCellStyle.BackColor;
                 pdfCell.BackgroundColor = new iTextSharp.text.BaseColor(backColor);
                 // White borders separate the coloured header cells from each other.
-                pdfCell.BorderColor = iTextSharp.text.BaseColor.WHITE;
+                pdfCell.BorderColor = iTextSharp.text.BaseColor.White;
                 pdfCell.VerticalAlignment = Element.ALIGN_TOP;
                 pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 pdfTable.AddCell(pdfCell);

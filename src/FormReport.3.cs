@@ -9,7 +9,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using iTextSharp.text;
 using iTextSharp.text.html.simpleparser;
 using iTextSharp.text.pdf;
-using iTextSharp.text.pdf.parser;
 using Application = System.Windows.Forms.Application;
 using DataTable = System.Data.DataTable;
 using Font = iTextSharp.text.Font;
@@ -91,6 +90,37 @@ namespace ZalleVo
 
             //Now write the bytes back to the file, i.e. save the PDF
             System.IO.File.WriteAllBytes(fileName, bytes);
+        }
+
+        /// <summary>
+        /// Stamps the trial mark diagonally across every page, in translucent grey over the page
+        /// content, and returns the stamped file as bytes.
+        /// </summary>
+        private byte[] AddWatermark(byte[] bytes, BaseFont baseFont)
+        {
+            using (var stream = new System.IO.MemoryStream())
+            {
+                var reader = new PdfReader(bytes);
+                using (var pdfStamper = new PdfStamper(reader, stream))
+                {
+                    var gState = new PdfGState();
+                    gState.FillOpacity = 0.3f;
+                    for (int i = 1; i <= reader.NumberOfPages; i++)
+                    {
+                        var pageSize = reader.GetPageSizeWithRotation(i);
+                        var cb = pdfStamper.GetOverContent(i);
+                        cb.SaveState();
+                        cb.SetGState(gState);
+                        cb.SetColorFill(new BaseColor(System.Drawing.Color.Gray));
+                        cb.BeginText();
+                        cb.SetFontAndSize(baseFont, 60);
+                        cb.ShowTextAligned(Element.ALIGN_CENTER, "Trial Version", pageSize.Width / 2, pageSize.Height / 2, 45);
+                        cb.EndText();
+                        cb.RestoreState();
+                    }
+                }
+                return stream.ToArray();
+            }
         }
     }
 }

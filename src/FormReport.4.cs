@@ -134,6 +134,7 @@ namespace ZalleVo
                 else
                 {
                     barChart.Series.Clear();
+                    pieChart.Series["Series1"].Points.Clear();
                     // With the filter on, the selected category is split into rows whose
                     // filteredColumn equals txtbValue and all other rows of the same category.
                     if (chkbFilter.Checked)
@@ -377,6 +378,7 @@ namespace ZalleVo
                 else
                 {
                     barChart.Series.Clear();
+                    pieChart.Series["Series1"].Points.Clear();
                     if (chkbFilter.Checked)
                     {
                         barChart.Titles.Clear();

@@ -8,7 +8,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
-using Zen.Barcode;
 
 namespace ZalleVo
 {

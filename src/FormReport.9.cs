@@ -8,7 +8,6 @@ using System.Drawing.Text;
 using System.Globalization;
 using System.Drawing.Printing;
 using PdfiumViewer;
-using Zen.Barcode;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using System.IO;
 using iTextSharp.text.pdf;
 using System.Net.NetworkInformation;
-using Zen.Barcode;
 using PdfiumViewer;
 using System.Drawing.Printing;
 using System.Linq;
@@ -457,7 +456,9 @@ namespace ZalleVo
             // DirectContent writes at fixed coordinates over the page, independent of the
             // document's flowing content, so this header does not push the report body down.
             PdfContentByte cb = pdWriter.DirectContent;
-            var logo = iTextSharp.text.Image.GetInstance(img, BaseColor.WHITE);
+            MemoryStream logoStream = new MemoryStream();
+            img.Save(logoStream, System.Drawing.Imaging.ImageFormat.Png);
+            var logo = iTextSharp.text.Image.GetInstance(logoStream.ToArray());
 
             // The 50x50 logo spans 20 to 70 points below the top edge at x = 60. The text column
             // starts at x = 115, just right of it.
@@ -555,7 +556,7 @@ namespace ZalleVo
             cb.EndText();
 
             cb.SetLineWidth(1f);
-            cb.SetColorFill(BaseColor.DARK_GRAY);
+            cb.SetColorFill(BaseColor.DarkGray);
             cb.MoveTo(60, pdfToCreate.PageSize.Height - 80);
             cb.LineTo(585, pdfToCreate.PageSize.Height - 80);
             cb.Stroke();

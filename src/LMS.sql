@@ -1,0 +1,11 @@
+CREATE TABLE IF NOT EXISTS borrowerDetails (id INTEGER PRIMARY KEY AUTOINCREMENT, brrId TEXT, brrName TEXT, brrCategory TEXT, brrAddress TEXT, brrGender TEXT, brrMailId TEXT, brrContact TEXT, mbershipDuration TEXT, entryDate TEXT, addInfo1 TEXT, addInfo2 TEXT, addInfo3 TEXT, addInfo4 TEXT, addInfo5 TEXT);
+CREATE TABLE IF NOT EXISTS borrowerSettings (id INTEGER PRIMARY KEY AUTOINCREMENT, catName TEXT, capInfo TEXT);
+CREATE TABLE IF NOT EXISTS itemSettings (id INTEGER PRIMARY KEY AUTOINCREMENT, catName TEXT, capInfo TEXT);
+CREATE TABLE IF NOT EXISTS itemDetails (id INTEGER PRIMARY KEY AUTOINCREMENT, itemAccession TEXT, itemCat TEXT, itemSubCat TEXT, itemIsbn TEXT, itemTitle TEXT, itemSubject TEXT, itemAuthor TEXT, itemClassification TEXT, rackNo TEXT, totalPages TEXT, itemPrice TEXT, entryDate TEXT, addInfo1 TEXT, addInfo2 TEXT, addInfo3 TEXT, addInfo4 TEXT, addInfo5 TEXT, addInfo6 TEXT, addInfo7 TEXT, addInfo8 TEXT);
+CREATE TABLE IF NOT EXISTS itemSubCategory (id INTEGER PRIMARY KEY AUTOINCREMENT, catName TEXT, subCatName TEXT);
+CREATE TABLE IF NOT EXISTS issuedItem (id INTEGER PRIMARY KEY AUTOINCREMENT, brrId TEXT, itemAccession TEXT, issueDate TEXT, expectedReturnDate TEXT, reissuedDate TEXT, returnDate TEXT, issuedBy TEXT, reissuedBy TEXT, returnedBy TEXT, itemReturned TEXT);
+CREATE TABLE IF NOT EXISTS paymentDetails (id INTEGER PRIMARY KEY AUTOINCREMENT, memberId TEXT, feesDate TEXT, payDate TEXT, dueAmount TEXT, discountAmnt TEXT, isPaid TEXT, isRemited TEXT, feesDesc TEXT, collctedBy TEXT);
+CREATE TABLE IF NOT EXISTS lostDamage (id INTEGER PRIMARY KEY AUTOINCREMENT, itemAccn TEXT, itemStatus TEXT, statusComment TEXT, brrId TEXT, entryDate TEXT);
+CREATE TABLE IF NOT EXISTS userDetails (id INTEGER PRIMARY KEY AUTOINCREMENT, userName TEXT, userMail TEXT);
+CREATE TABLE IF NOT EXISTS reportSetting (id INTEGER PRIMARY KEY AUTOINCREMENT, isFullname TEXT, isShortName TEXT, isAddress TEXT, isContact TEXT, isMail TEXT, isWebsite TEXT);
+CREATE TABLE IF NOT EXISTS generalSettings (id INTEGER PRIMARY KEY AUTOINCREMENT, instName TEXT, instShortName TEXT, instAddress TEXT, instContact TEXT, instWebsite TEXT, instMail TEXT, instLogo TEXT);
