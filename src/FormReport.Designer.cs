@@ -162,6 +162,7 @@ namespace ZalleVo
             this.lstbReportType.Location = new System.Drawing.Point(10, 58);
             this.lstbReportType.Name = "lstbReportType";
             this.lstbReportType.Size = new System.Drawing.Size(280, 186);
+            this.lstbReportType.SelectedIndexChanged += new System.EventHandler(this.lstbReportType_SelectedIndexChanged);
             // 
             // pnlSearch
             // 
@@ -191,6 +192,7 @@ namespace ZalleVo
             this.cmbCategory.Location = new System.Drawing.Point(90, 3);
             this.cmbCategory.Name = "cmbCategory";
             this.cmbCategory.Size = new System.Drawing.Size(190, 21);
+            this.cmbCategory.SelectedIndexChanged += new System.EventHandler(this.cmbCategory_SelectedIndexChanged);
             // 
             // lblSebcategory
             // 
@@ -212,6 +214,7 @@ namespace ZalleVo
             this.chkbFilter.Location = new System.Drawing.Point(0, 65);
             this.chkbFilter.Name = "chkbFilter";
             this.chkbFilter.Text = "Filter by";
+            this.chkbFilter.CheckedChanged += new System.EventHandler(this.chkbFilter_CheckedChanged);
             // 
             // cmbSearchBy
             // 
@@ -349,6 +352,7 @@ namespace ZalleVo
             this.btnApply.Name = "btnApply";
             this.btnApply.Size = new System.Drawing.Size(100, 28);
             this.btnApply.Text = "Apply";
+            this.btnApply.Click += new System.EventHandler(this.btnApply_Click);
             // 
             // pnlField
             // 
@@ -422,6 +426,7 @@ namespace ZalleVo
             this.pcbPanelClose.Location = new System.Drawing.Point(416, 2);
             this.pcbPanelClose.Name = "pcbPanelClose";
             this.pcbPanelClose.Size = new System.Drawing.Size(18, 18);
+            this.pcbPanelClose.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // label1
             // 
@@ -436,6 +441,7 @@ namespace ZalleVo
             this.pcbFullView.Location = new System.Drawing.Point(1248, 38);
             this.pcbFullView.Name = "pcbFullView";
             this.pcbFullView.Size = new System.Drawing.Size(22, 22);
+            this.pcbFullView.Click += new System.EventHandler(this.pcbFullView_Click);
             // 
             // pcbNormalView
             // 
@@ -444,6 +450,7 @@ namespace ZalleVo
             this.pcbNormalView.Name = "pcbNormalView";
             this.pcbNormalView.Size = new System.Drawing.Size(22, 22);
             this.pcbNormalView.Visible = false;
+            this.pcbNormalView.Click += new System.EventHandler(this.pcbNormalView_Click);
             // 
             // panel2
             // 

@@ -36,7 +36,7 @@ namespace ZalleVo
             sqliteCommand.CommandText = "select count(*) from sqlite_master where type='table'";
             if (Convert.ToInt32(sqliteCommand.ExecuteScalar()) == 0)
             {
-                sqliteCommand.CommandText = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "LMS.sql");
+                sqliteCommand.CommandText = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "LMS.sql"));
                 sqliteCommand.ExecuteNonQuery();
             }
 
