@@ -92,10 +92,20 @@ namespace ZalleVo.Tests
 
         public static FormReport ShowForm()
         {
+            CloseWindows();
             var form = new FormReport();
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>Closes the windows that a failed test left open.</summary>
+        public static void CloseWindows()
+        {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+            {
+                open.Close();
+            }
         }
 
         public static T Get<T>(object form, string name)

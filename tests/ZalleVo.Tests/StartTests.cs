@@ -19,6 +19,7 @@ namespace ZalleVo.Tests
                 Directory.Delete(DataFolder, true);
             }
             ZalleVo.Properties.Settings.Default.databasePath = "";
+            CloseWindows();
 
             FormReport shown = null;
             bool loadState = false;
