@@ -595,6 +595,7 @@ namespace ZalleVo
             this.btnCsv.Name = "btnCsv";
             this.btnCsv.Size = new System.Drawing.Size(90, 28);
             this.btnCsv.Text = "CSV";
+            this.btnCsv.Click += new System.EventHandler(this.btnCsv_Click);
             // 
             // lnklblReportSetting
             // 
