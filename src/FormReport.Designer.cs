@@ -298,17 +298,17 @@ namespace ZalleVo
             // 
             // rdbAll
             // 
-            this.rdbAll.AutoSize = true;
-            this.rdbAll.Location = new System.Drawing.Point(100, 484);
+            this.rdbAll.Location = new System.Drawing.Point(100, 482);
             this.rdbAll.Name = "rdbAll";
+            this.rdbAll.Size = new System.Drawing.Size(85, 22);
             this.rdbAll.Text = "All Dates";
             this.rdbAll.CheckedChanged += new System.EventHandler(this.rdbAll_CheckedChanged);
             // 
             // rdbDate
             // 
-            this.rdbDate.AutoSize = true;
-            this.rdbDate.Location = new System.Drawing.Point(190, 484);
+            this.rdbDate.Location = new System.Drawing.Point(190, 482);
             this.rdbDate.Name = "rdbDate";
+            this.rdbDate.Size = new System.Drawing.Size(100, 22);
             this.rdbDate.Text = "Date Range";
             this.rdbDate.CheckedChanged += new System.EventHandler(this.rdbDate_CheckedChanged);
             // 
