@@ -16,7 +16,6 @@ namespace ZalleVo.Tests
     /// </summary>
     static class Harness
     {
-        public static readonly string Today = DateTime.Now.Date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         public static readonly string Yesterday = DateTime.Now.Date.AddDays(-1).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         public static readonly string NextWeek = DateTime.Now.Date.AddDays(7).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
