@@ -2,7 +2,8 @@
 // throws NotImplementedException as soon as a chart area is added. Same namespace, with only the
 // members that FormReport and its designer use. It draws with System.Drawing: the titles, a pie
 // of the first pie series' points in proportion, or one bar per series, and a legend of their
-// texts.
+// texts. Like the control it stands in for, it redraws itself when its titles, series or points
+// change.
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -28,16 +29,25 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Chart()
         {
             Series = new SeriesCollection();
-            Titles = new Collection<Title>();
+            Titles = new ObservableCollection<Title>();
             Legends = new Collection<Legend>();
             ChartAreas = new Collection<ChartArea>();
             BackColor = Color.White;
             DoubleBuffered = true;
+            Titles.CollectionChanged += (sender, e) => Invalidate();
+            Series.CollectionChanged += (sender, e) =>
+            {
+                foreach (Series added in e.NewItems ?? new Series[0])
+                {
+                    added.Points.CollectionChanged += (pointsSender, pointsEvent) => Invalidate();
+                }
+                Invalidate();
+            };
         }
 
         public SeriesCollection Series { get; private set; }
 
-        public Collection<Title> Titles { get; private set; }
+        public ObservableCollection<Title> Titles { get; private set; }
 
         public Collection<Legend> Legends { get; private set; }
 
@@ -213,7 +223,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public DataPointCollection Points { get; private set; }
     }
 
-    public class SeriesCollection : Collection<Series>
+    public class SeriesCollection : ObservableCollection<Series>
     {
         public Series this[string name]
         {
@@ -235,7 +245,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public string LegendText { get; set; }
     }
 
-    public class DataPointCollection : Collection<DataPoint>
+    public class DataPointCollection : ObservableCollection<DataPoint>
     {
         public DataPoint Add(double y)
         {

@@ -5,6 +5,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
+using System.IO;
 using System.Runtime.InteropServices;
 using Docnet.Core;
 using Docnet.Core.Models;
@@ -18,8 +19,9 @@ namespace PdfiumViewer
 
         private PdfDocument(string path)
         {
-            // Pages are rendered at twice their size in points, 144 dots per inch.
-            docReader = DocLib.Instance.GetDocReader(path, new PageDimensions(2.0));
+            // The file is read through .NET's own file calls, as the program writes it, and pdfium
+            // gets its bytes. Pages are rendered at twice their size in points, 144 dots per inch.
+            docReader = DocLib.Instance.GetDocReader(File.ReadAllBytes(path), new PageDimensions(2.0));
         }
 
         public static PdfDocument Load(string path)

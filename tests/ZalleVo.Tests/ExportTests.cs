@@ -1,6 +1,4 @@
 using System;
-using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -104,43 +102,49 @@ namespace ZalleVo.Tests
         }
 
         [Fact]
-        public void PrintingRendersEveryPageOfTheWatermarkedReport()
+        public void PrintSendsTheWatermarkedReportToThePrinter()
         {
             Library();
             var form = ShowForm();
             Choose(form, "Payment Data", "All Data");
             Apply(form);
-            string path = ReportFile("print.pdf");
-            Call(form, "GenerateReport", path);
-            byte[] stamped = (byte[])Call(form, "AddWatermark", File.ReadAllBytes(path), BaseFont.CreateFont("Helvetica", Encoding.ASCII.EncodingName, false));
-            File.WriteAllBytes(path, stamped);
+            // cups-pdf writes each job into ~/PDF of the user in the password file, not the tests' home.
+            string home = File.ReadLines("/etc/passwd").Select(l => l.Split(':')).First(f => f[0] == Environment.UserName)[5];
+            string printed = Path.Combine(home, "PDF");
+            Directory.CreateDirectory(printed);
+            string[] before = Directory.GetFiles(printed);
 
-            var reader = new PdfReader(path);
-            Assert.Contains("(Trial Version)", PageText(reader, reader.NumberOfPages));
-            var controller = new PreviewPrintController();
-            using (var document = PdfiumViewer.PdfDocument.Load(path))
-            using (PrintDocument documentToPrint = document.CreatePrintDocument())
+            // The print dialog is modal: a timer presses its OK button.
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
             {
-                documentToPrint.PrintController = controller;
-                documentToPrint.Print();
-            }
-            PreviewPageInfo[] pages = controller.GetPreviewPageInfo();
-            Assert.Equal(reader.NumberOfPages, pages.Length);
-            foreach (PreviewPageInfo page in pages)
-            {
-                var image = new Bitmap(page.Image);
-                bool inked = false;
-                for (int y = 0; y < image.Height && !inked; y += 4)
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.AcceptButton != null).ToList())
                 {
-                    for (int x = 0; x < image.Width && !inked; x += 4)
-                    {
-                        Color pixel = image.GetPixel(x, y);
-                        inked = pixel.A > 0 && (pixel.R < 200 || pixel.G < 200 || pixel.B < 200);
-                    }
+                    ((Button)open.AcceptButton).PerformClick();
                 }
-                Assert.True(inked);
+            };
+            timer.Start();
+            Get<Button>(form, "btnPrint").PerformClick();
+            timer.Stop();
+
+            var report = new PdfReader(Path.Combine(Path.GetTempPath(), Application.ProductName, "tempReport.pdf"));
+            Assert.Contains("(Trial Version)", PageText(report, report.NumberOfPages));
+            PdfReader job = null;
+            for (int wait = 0; wait < 120 && job == null; wait++)
+            {
+                System.Threading.Thread.Sleep(500);
+                string file = Directory.GetFiles(printed).Except(before).FirstOrDefault();
+                try
+                {
+                    job = file != null ? new PdfReader(file) : null;
+                }
+                catch (IOException)
+                {
+                    // cups-pdf is still writing it.
+                }
             }
-            reader.Close();
+            Assert.NotNull(job);
+            Assert.Equal(report.NumberOfPages, job.NumberOfPages);
             form.Close();
         }
 
