@@ -251,10 +251,9 @@ namespace ZalleVo
                     }
                     else
                     {
-                        // The collate clause binds to the feesDate comparison. memberId here
-                        // therefore matches with the column's own collation, unlike the all-time
-                        // member query.
-                        cmd.CommandText = "Select * from paymentDetails where memberId=@memberId and feesDate=@feesDate collate nocase";
+                        // As in the all-time member query, collate nocase makes the member id
+                        // match regardless of letter case.
+                        cmd.CommandText = "Select * from paymentDetails where memberId=@memberId collate nocase and feesDate=@feesDate";
                         cmd.Parameters.AddWithValue("@memberId", txtbValue.Text);
                         cmd.Parameters.AddWithValue("@feesDate", startDt);
                         sdr = cmd.ExecuteReader();

@@ -532,6 +532,7 @@ namespace ZalleVo
 
             foreach (DataRow dtrow in issuedItems.Rows)
             {
+                iTitle = "";
                 sqlite_cmd.CommandText = "select itemTitle from itemDetails where itemAccession=@itemAccn";
                 sqlite_cmd.CommandType = CommandType.Text;
                 sqlite_cmd.Parameters.AddWithValue("@itemAccn", dtrow[2].ToString());

@@ -551,7 +551,7 @@ namespace ZalleVo
                                 command.Parameters.AddWithValue("@itemSubCat", cmbSubcategory.Text);
                                 count = Convert.ToInt32(command.ExecuteScalar().ToString());
                                 pieChart.Series["Series1"].Points.Add(count);
-                                pieChart.Series["Series1"].Points[0].LegendText = cmbCategory.Text + " - " + count;
+                                pieChart.Series["Series1"].Points[0].LegendText = cmbSubcategory.Text + " - " + count;
                                 barChart.Series.Add(cmbSubcategory.Text + " - " + count);
                                 barChart.Series[0].Points.Add(count);
 
@@ -611,7 +611,7 @@ namespace ZalleVo
                             else
                             {
                                 pieChart.Series["Series1"].Points.Add(c);
-                                pieChart.Series["Series1"].Points[0].LegendText = cmbCategory.Text + " - " + c;
+                                pieChart.Series["Series1"].Points[0].LegendText = cmbSubcategory.Text + " - " + c;
                                 barChart.Series.Add(cmbSubcategory.Text + " - " + c);
                                 barChart.Series[0].Points.Add(c);
                             }

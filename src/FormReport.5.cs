@@ -342,16 +342,18 @@ namespace ZalleVo
                     cmd.CommandType = CommandType.Text;
                     cmd.Parameters.AddWithValue("@catName", cmbCategory.Text);
                     var dr = cmd.ExecuteReader();
-                    // With no rows the combo keeps whatever items and state it already had.
+                    // With no rows the list stays empty and its Enabled state is not changed here.
+                    cmbSubcategory.Items.Clear();
                     if (dr.HasRows)
                     {
-                        cmbSubcategory.Items.Clear();
                         cmbSubcategory.Items.Add("All Subcategory");
                         var items = dr.Cast<IDataRecord>().Select(r => (string)r["subCatName"]).ToList();
                         cmbSubcategory.Items.AddRange(items.ToArray());
                         cmbSubcategory.SelectedIndex = 0;
                         cmbSubcategory.Enabled = true;
                     }
+                    dr.Close();
+                    cn.Close();
                 }
                 else
                 {

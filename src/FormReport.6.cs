@@ -307,8 +307,8 @@ namespace ZalleVo
                         }
 
                         sqlReader.Close();
-                        sqlCon.Close();
                     }
+                    sqlCon.Close();
                 }
                 else if (lstbReportType.SelectedItem.ToString() == "Items Data")
                 {
@@ -432,9 +432,9 @@ namespace ZalleVo
                             }
 
                             sqlReader.Close();
-                            sqlCon.Close();
                         }
                     }
+                    sqlCon.Close();
                 }
             }
         }

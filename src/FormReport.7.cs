@@ -551,6 +551,7 @@ namespace ZalleVo
             DateTime dtAct = DateTime.Now.Date;
             foreach (string x in brrIdList)
             {
+                brrName = "";
                 cmd.CommandText = "select brrName from borrowerDetails where brrId=@brrId";
                 cmd.CommandType = CommandType.Text;
                 cmd.Parameters.AddWithValue("@brrId", x);

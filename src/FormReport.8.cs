@@ -61,11 +61,9 @@ namespace ZalleVo
             sqliteReaader = sqliteCmd.ExecuteReader();
 
             //show only subcatgory or category based issued return
+            // Load runs even with no rows, so the table always has the columns the filter names.
             DataTable dt = new DataTable();
-            if (sqliteReaader.HasRows)
-            {
-                dt.Load(sqliteReaader);
-            }
+            dt.Load(sqliteReaader);
             sqliteReaader.Close();
             string acc = ""; string avail = "";
             DataView dv = dt.DefaultView;
@@ -340,10 +338,9 @@ namespace ZalleVo
                     // This must match the stored dd/MM/yyyy text exactly, with zero padding.
                     dt = date.Day.ToString("00") + "/" + date.Month.ToString("00") + "/" + date.Year.ToString("0000");
                     sqliteCmd = sqliteCon.CreateCommand();
-                    // In SQLite, COLLATE binds to the operand it follows, so here it applies to
-                    // the issueDate comparison. itemAccession uses the column's own collation. The
-                    // reissue and return queries below carry no COLLATE at all.
-                    sqliteCmd.CommandText = "select brrId,issueDate,returnDate,reissuedDate,issuedBy from issuedItem where itemAccession=@itemAccession and issueDate=@issueDate collate nocase";
+                    // collate nocase makes the accession match regardless of letter case, as in
+                    // the all-time query above.
+                    sqliteCmd.CommandText = "select brrId,issueDate,returnDate,reissuedDate,issuedBy from issuedItem where itemAccession=@itemAccession collate nocase and issueDate=@issueDate";
 
                     sqliteCmd.CommandType = CommandType.Text;
                     sqliteCmd.Parameters.AddWithValue("@itemAccession", txtbValue.Text);
@@ -362,7 +359,7 @@ namespace ZalleVo
                     sqliteReaader.Close();                    
 
                     sqliteCmd = sqliteCon.CreateCommand();
-                    sqliteCmd.CommandText = "select brrId,issueDate,returnDate,reissuedDate,reissuedBy from issuedItem where itemAccession=@itemAccession and reissuedDate=@reissuedDate";
+                    sqliteCmd.CommandText = "select brrId,issueDate,returnDate,reissuedDate,reissuedBy from issuedItem where itemAccession=@itemAccession collate nocase and reissuedDate=@reissuedDate";
 
                     sqliteCmd.CommandType = CommandType.Text;
                     sqliteCmd.Parameters.AddWithValue("@itemAccession", txtbValue.Text);
@@ -381,7 +378,7 @@ namespace ZalleVo
                     sqliteReaader.Close();
                     
                     sqliteCmd = sqliteCon.CreateCommand();
-                    sqliteCmd.CommandText = "select brrId,issueDate,returnDate,reissuedDate,returnedBy from issuedItem where itemAccession=@itemAccession and returnDate=@returnDate";
+                    sqliteCmd.CommandText = "select brrId,issueDate,returnDate,reissuedDate,returnedBy from issuedItem where itemAccession=@itemAccession collate nocase and returnDate=@returnDate";
 
                     sqliteCmd.CommandType = CommandType.Text;
                     sqliteCmd.Parameters.AddWithValue("@itemAccession", txtbValue.Text);

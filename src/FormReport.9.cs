@@ -164,6 +164,7 @@ namespace ZalleVo
                         {
                             break;
                         }
+                        brrName = "";
                         sqliteCmd = sqliteCon.CreateCommand();
                         sqliteCmd.CommandText = "SELECT brrName from borrowerDetails where brrId=@brrId";
                         sqliteCmd.CommandType = CommandType.Text;
@@ -221,6 +222,23 @@ namespace ZalleVo
                     dataTable = viewTable.ToTable();
                     if (dataTable.Rows.Count > 0)
                     {
+                        int totIssued = 0;
+                        // For All Transactions, reissues and returns are added to each issue count
+                        // before the sort, so the rank and the cap follow the whole total.
+                        if (cmbTransaction.Text == "All Transactions")
+                        {
+                            foreach (DataRow d in dataTable.Rows)
+                            {
+                                totIssued = Convert.ToInt32(d[1].ToString());
+                                sqliteCmd = sqliteCon.CreateCommand();
+                                sqliteCmd.CommandText = "SELECT COUNT(id) FROM issuedItem where brrId=@brrId and reissuedDate is not null";
+                                sqliteCmd.Parameters.AddWithValue("@brrId", d[0].ToString());
+                                totIssued += Convert.ToInt32(sqliteCmd.ExecuteScalar().ToString());
+                                sqliteCmd.CommandText = "SELECT COUNT(id) FROM issuedItem where brrId=@brrId and returnDate is not null";
+                                totIssued += Convert.ToInt32(sqliteCmd.ExecuteScalar().ToString());
+                                d[1] = totIssued;
+                            }
+                        }
                         if (lstbReportType.SelectedItem.ToString() == "Most Active Borrower")
                         {
                             dataTable.DefaultView.Sort = "COUNT(*) desc";
@@ -231,7 +249,6 @@ namespace ZalleVo
                         }
                         dataTable = dataTable.DefaultView.ToTable();
                         int upToSeq = Convert.ToInt32(numUpto.Value);
-                        int totIssued = 0;
                         int seq = 0;
                         foreach (DataRow d in dataTable.Rows)
                         {
@@ -239,18 +256,8 @@ namespace ZalleVo
                             {
                                 break;
                             }
-                            // For All Transactions, the shown total adds reissues and returns to
-                            // the issue count.
                             totIssued = Convert.ToInt32(d[1].ToString());
-                            if (cmbTransaction.Text == "All Transactions")
-                            {
-                                sqliteCmd = sqliteCon.CreateCommand();
-                                sqliteCmd.CommandText = "SELECT COUNT(id) FROM issuedItem where brrId=@brrId and reissuedDate is not null";
-                                sqliteCmd.Parameters.AddWithValue("@brrId", d[0].ToString());
-                                totIssued += Convert.ToInt32(sqliteCmd.ExecuteScalar().ToString());
-                                sqliteCmd.CommandText = "SELECT COUNT(id) FROM issuedItem where brrId=@brrId and returnDate is not null";
-                                totIssued += Convert.ToInt32(sqliteCmd.ExecuteScalar().ToString());
-                            }
+                            brrName = "";
                             sqliteCmd.CommandText = "SELECT brrName FROM borrowerDetails where brrId=@brrId";
                             sqliteCmd.CommandType = CommandType.Text;
                             // In the All Transactions path @brrId is already on this command, so
@@ -422,6 +429,7 @@ namespace ZalleVo
                         {
                             break;
                         }
+                        brrName = "";
                         // The command still carries @filterDate from the day loop, so parameters
                         // are cleared first.
                         sqliteCmd.CommandText = "SELECT brrName FROM borrowerDetails where brrId=@brrId";

@@ -34,7 +34,7 @@ namespace ZalleVo {
       cmd.CommandType = CommandType.Text;
       rdr = cmd.ExecuteReader();
       DataTable dtRecords = new DataTable();
-      if (rdr.HasRows) dtRecords.Load(rdr);
+      dtRecords.Load(rdr);
       rdr.Close();
 
       string inClause = "";
@@ -296,7 +296,7 @@ namespace ZalleVo {
           cmd = myConn.CreateCommand();
           // Only issuedBy is needed for issue rows; the reissue and return queries below each
           // select their own staff column.
-          data = "select itemAccession,issueDate,returnDate,reissuedDate,issuedBy from issuedItem where brrId=@brrId and issueDate=@issueDate collate nocase";
+          data = "select itemAccession,issueDate,returnDate,reissuedDate,issuedBy from issuedItem where brrId=@brrId collate nocase and issueDate=@issueDate";
           cmd.CommandText = data;
           cmd.CommandType = CommandType.Text;
           cmd.Parameters.AddWithValue("@brrId", txtbValue.Text);
@@ -315,7 +315,7 @@ namespace ZalleVo {
           rdr.Close();
 
           cmd = myConn.CreateCommand();
-          data = "select itemAccession,issueDate,returnDate,reissuedDate,reissuedBy from issuedItem where brrId=@brrId and reissuedDate=@reissuedDate";
+          data = "select itemAccession,issueDate,returnDate,reissuedDate,reissuedBy from issuedItem where brrId=@brrId collate nocase and reissuedDate=@reissuedDate";
           cmd.CommandText = data;
           cmd.CommandType = CommandType.Text;
           cmd.Parameters.AddWithValue("@brrId", txtbValue.Text);
@@ -334,7 +334,7 @@ namespace ZalleVo {
           rdr.Close();
 
           cmd = myConn.CreateCommand();
-          data = "select itemAccession,issueDate,returnDate,reissuedDate,returnedBy from issuedItem where brrId=@brrId and returnDate=@returnDate";
+          data = "select itemAccession,issueDate,returnDate,reissuedDate,returnedBy from issuedItem where brrId=@brrId collate nocase and returnDate=@returnDate";
           cmd.CommandText = data;
           cmd.CommandType = CommandType.Text;
           cmd.Parameters.AddWithValue("@brrId", txtbValue.Text);
@@ -424,6 +424,7 @@ namespace ZalleVo {
       foreach (var item in itemAccList) {
         // The title is looked up once per distinct accession and reused for every event row of
         // that item.
+        itemTitle = "";
         cmd.CommandText = "select itemTitle from itemDetails where itemAccession=@itemAccession";
         cmd.CommandType = CommandType.Text;
         cmd.Parameters.AddWithValue("@itemAccession", item);

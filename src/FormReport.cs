@@ -102,7 +102,8 @@ namespace ZalleVo
         }
         private void FormReport_Paint(object sender, PaintEventArgs e)
         {
-            e.Graphics.DrawRectangle(new Pen(Color.Gray, 2), this.DisplayRectangle);
+            using (Pen pen = new Pen(Color.Gray, 2))
+                e.Graphics.DrawRectangle(pen, this.DisplayRectangle);
         }
         private void pcbClose_MouseEnter(object sender, EventArgs e)
         {

@@ -34,6 +34,8 @@ namespace ZalleVo.Tests
             Get<TextBox>(form, "txtbValue").Text = "R-11";
             Apply(form);
             Assert.Equal(new[] { "1|B1|Asha|R-11" }, Grid(form).Select(r => string.Join("|", r)));
+            var pie = Get<System.Windows.Forms.DataVisualization.Charting.Chart>(form, "pieChart").Series["Series1"].Points;
+            Assert.Equal(new[] { "R-11 - 1", "Others - 1" }, pie.Select(p => p.LegendText));
 
             Get<CheckBox>(form, "chkbFilter").Checked = false;
             Assert.False(Get<ComboBox>(form, "cmbSearchBy").Enabled);
@@ -100,7 +102,23 @@ namespace ZalleVo.Tests
             Choose(form, "Borrower Circulation History", "Particular Borrower");
             Get<TextBox>(form, "txtbValue").Text = "b1";
             Apply(form);
-            Assert.Equal(new[] { "1|01/04/2026|A1|Red Sky|Issue|lib1@x", "2|15/04/2026|A1|Red Sky|Reissue|lib2@x", "3|20/04/2026|A1|Red Sky|Return|lib1@x" }, Grid(form).Select(r => string.Join("|", r)));
+            var b1History = new[] { "1|01/04/2026|A1|Red Sky|Issue|lib1@x", "2|15/04/2026|A1|Red Sky|Reissue|lib2@x", "3|20/04/2026|A1|Red Sky|Return|lib1@x" };
+            Assert.Equal(b1History, Grid(form).Select(r => string.Join("|", r)));
+            DateRange(form, "01/04/2026", "20/04/2026");
+            Apply(form);
+            Assert.Equal(b1History, Grid(form).Select(r => string.Join("|", r)));
+
+            // A loan of a borrower whose record is gone shows no name, not the previous one's.
+            Exec("insert into issuedItem (brrId,itemAccession,issueDate,issuedBy,itemReturned) values ('B9','A3','03/04/2026','lib1@x','False')");
+            Choose(form, "Borrower Circulation History", "All Category");
+            Apply(form);
+            Assert.Contains("3|03/04/2026|B9||A3|Issue|lib1@x", Grid(form).Select(r => string.Join("|", r)));
+
+            // With no loans at all, a category report is empty.
+            Exec("delete from issuedItem");
+            Choose(form, "Borrower Circulation History", "Student");
+            Apply(form);
+            Assert.Empty(Grid(form));
             form.Close();
         }
 
@@ -120,9 +138,19 @@ namespace ZalleVo.Tests
             Assert.Equal(new[] { "1|02/04/2026|A2|Atoms|B2|Issue|lib1@x" }, Grid(form).Select(r => string.Join("|", r)));
 
             Choose(form, "Item Circulation History", "Particular Item");
-            Get<TextBox>(form, "txtbValue").Text = "A1";
+            Get<TextBox>(form, "txtbValue").Text = "a1";
             Apply(form);
-            Assert.Equal(new[] { "1|01/04/2026|B1|Asha|Issue|lib1@x", "2|15/04/2026|B1|Asha|Reissue|lib2@x", "3|20/04/2026|B1|Asha|Return|lib1@x" }, Grid(form).Select(r => string.Join("|", r)));
+            var a1History = new[] { "1|01/04/2026|B1|Asha|Issue|lib1@x", "2|15/04/2026|B1|Asha|Reissue|lib2@x", "3|20/04/2026|B1|Asha|Return|lib1@x" };
+            Assert.Equal(a1History, Grid(form).Select(r => string.Join("|", r)));
+            DateRange(form, "01/04/2026", "20/04/2026");
+            Apply(form);
+            Assert.Equal(a1History, Grid(form).Select(r => string.Join("|", r)));
+
+            Exec("delete from issuedItem");
+            Get<RadioButton>(form, "rdbAll").Checked = true;
+            Choose(form, "Item Circulation History", "Book");
+            Apply(form);
+            Assert.Empty(Grid(form));
             form.Close();
         }
 
@@ -177,6 +205,13 @@ namespace ZalleVo.Tests
             Apply(form);
             Assert.Equal(new[] { "1", "1", "3" }, Grid(form).Select(r => r[3]));
 
+            // Within a category the rank counts every transaction, not only the issues.
+            Get<ComboBox>(form, "cmbCategory").SelectedItem = "Student";
+            Get<NumericUpDown>(form, "numUpto").Value = 1;
+            Apply(form);
+            Assert.Equal(new[] { "1|Ravi|B2|1" }, Grid(form).Select(r => string.Join("|", r)));
+            Get<NumericUpDown>(form, "numUpto").Value = 0;
+
             Choose(form, "Most Active Borrower", "Staff");
             Apply(form);
             Assert.Equal(new[] { "1|Meera|B3|1" }, Grid(form).Select(r => string.Join("|", r)));
@@ -215,7 +250,7 @@ namespace ZalleVo.Tests
             Assert.Equal(new[] { "Total Paid : 100", "Total Discount : 10", "Total Remited : 30", "Total Due : 50" }, Enumerable.Range(1, 4).Select(i => Info(form, i)));
 
             Choose(form, "Payment Data", "Particular Member");
-            Get<TextBox>(form, "txtbValue").Text = "B1";
+            Get<TextBox>(form, "txtbValue").Text = "b1";
             DateRange(form, "01/04/2026", "05/04/2026");
             Apply(form);
             Assert.Equal(new[] { "1|01/04/2026|100|10|Paid|False|Late fee|lib1@x" }, Grid(form).Select(r => string.Join("|", r)));
