@@ -94,7 +94,6 @@ namespace ZalleVo
                                 // time later than the To time on the same day would make the loop
                                 // stop before the To day.
                                 var start = dtpFrom.Value.Date;
-                                var tempD = dtpFrom.Value.Date;
                                 var value = "";
                                 // entryDate is matched as dd/MM/yyyy text, and that text does not
                                 // sort by date. So the range is walked one day at a time, with an
@@ -117,10 +116,7 @@ namespace ZalleVo
                                     command.Parameters.AddWithValue("@brrCategory", item);
                                     command.Parameters.AddWithValue("@entryDate", value);
                                     count += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                    // start and tempD always hold the same value here; each pass
-                                    // moves both forward by one day.
-                                    start = tempD.AddDays(1);
-                                    tempD = start;
+                                    start = start.AddDays(1);
                                 }
                                 pieChart.Series["Series1"].Points.Add(count);
                                 pieChart.Series["Series1"].Points[i].LegendText = item + " - " + count;
@@ -181,7 +177,6 @@ namespace ZalleVo
                         {
                             var c = 0;
                             var start = dtpFrom.Value.Date;
-                            var tempD = dtpFrom.Value.Date;
                             var value = "";
                             while (start <= dtpTo.Value.Date)
                             {
@@ -196,17 +191,15 @@ namespace ZalleVo
                                 command.Parameters.AddWithValue("@fieldName", txtbValue.Text);
                                 command.Parameters.AddWithValue("@entryDate", value);
                                 c += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                start = start.AddDays(1);
                             }
                             pieChart.Series["Series1"].Points.Add(c);
                             pieChart.Series["Series1"].Points[0].LegendText = txtbValue.Text + " - " + c;
                             barChart.Series.Add(txtbValue.Text + " - " + c);
                             barChart.Series[0].Points.Add(c);
 
-                            var temp = 0;
+                            var totalCount = 0;
                             start = dtpFrom.Value.Date;
-                            tempD = dtpFrom.Value.Date;
                             while (start <= dtpTo.Value.Date)
                             {
                                 value = start.Day.ToString("00") + "/" + start.Month.ToString("00") + "/" +
@@ -217,17 +210,17 @@ namespace ZalleVo
                                 command.CommandType = CommandType.Text;
                                 command.Parameters.AddWithValue("@brrCategory", cmbCategory.Text);
                                 command.Parameters.AddWithValue("@entryDate", value);
-                                temp += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                totalCount += Convert.ToInt32(command.ExecuteScalar().ToString());
+                                start = start.AddDays(1);
                             }
-                            // temp sums the whole category over the same days, so temp - c is the
-                            // rest of the category inside the range. For example, 15 borrowers in
-                            // the category within the range, 4 of them matching, gives Others 11.
-                            pieChart.Series["Series1"].Points.Add(temp - c);
-                            pieChart.Series["Series1"].Points[1].LegendText = "Others - " + (temp - c);
-                            barChart.Series.Add("Others - " + (temp - c));
-                            barChart.Series[1].Points.Add(temp - c);
+                            // totalCount sums the whole category over the same days, so
+                            // totalCount - c is the rest of the category inside the range. For
+                            // example, 15 borrowers in the category within the range, 4 of them
+                            // matching, gives Others 11.
+                            pieChart.Series["Series1"].Points.Add(totalCount - c);
+                            pieChart.Series["Series1"].Points[1].LegendText = "Others - " + (totalCount - c);
+                            barChart.Series.Add("Others - " + (totalCount - c));
+                            barChart.Series[1].Points.Add(totalCount - c);
                         }
                     }
                     else
@@ -266,7 +259,6 @@ namespace ZalleVo
                         {
                             var c = 0;
                             var start = dtpFrom.Value.Date;
-                            var tempD = dtpFrom.Value.Date;
                             var value = "";
                             while (start <= dtpTo.Value.Date)
                             {
@@ -279,17 +271,15 @@ namespace ZalleVo
                                 command.Parameters.AddWithValue("@brrCategory", cmbCategory.Text);
                                 command.Parameters.AddWithValue("@entryDate", value);
                                 c += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                start = start.AddDays(1);
                             }
                             pieChart.Series["Series1"].Points.Add(c);
                             pieChart.Series["Series1"].Points[0].LegendText = cmbCategory.Text + " - " + c;
                             barChart.Series.Add(cmbCategory.Text + " - " + c);
                             barChart.Series[0].Points.Add(c);
 
-                            var temp = 0;
+                            var totalCount = 0;
                             start = dtpFrom.Value.Date;
-                            tempD = dtpFrom.Value.Date;
                             while (start <= dtpTo.Value.Date)
                             {
                                 value = start.Day.ToString("00") + "/" + start.Month.ToString("00") + "/" +
@@ -299,16 +289,15 @@ namespace ZalleVo
                                     "select count(id) from borrowerDetails where entryDate=@entryDate;";
                                 command.CommandType = CommandType.Text;
                                 command.Parameters.AddWithValue("@entryDate", value);
-                                temp += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                totalCount += Convert.ToInt32(command.ExecuteScalar().ToString());
+                                start = start.AddDays(1);
                             }
-                            // temp counts every category per day, so temp - c is the other
-                            // categories within the same range.
-                            pieChart.Series["Series1"].Points.Add(temp - c);
-                            pieChart.Series["Series1"].Points[1].LegendText = "Others category - " + (temp - c);
-                            barChart.Series.Add("Others category - " + (temp - c));
-                            barChart.Series[1].Points.Add(temp - c);
+                            // totalCount counts every category per day, so totalCount - c is the
+                            // other categories within the same range.
+                            pieChart.Series["Series1"].Points.Add(totalCount - c);
+                            pieChart.Series["Series1"].Points[1].LegendText = "Others category - " + (totalCount - c);
+                            barChart.Series.Add("Others category - " + (totalCount - c));
+                            barChart.Series[1].Points.Add(totalCount - c);
                         }
                     }
                 }
@@ -349,7 +338,6 @@ namespace ZalleVo
                             else
                             {
                                 var start = dtpFrom.Value.Date;
-                                var tempD = dtpFrom.Value.Date;
                                 var value = "";
                                 while (start <= dtpTo.Value.Date)
                                 {
@@ -362,8 +350,7 @@ namespace ZalleVo
                                     command.Parameters.AddWithValue("@itemCat", item);
                                     command.Parameters.AddWithValue("@entryDate", value);
                                     count += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                    start = tempD.AddDays(1);
-                                    tempD = start;
+                                    start = start.AddDays(1);
                                 }
                                 pieChart.Series["Series1"].Points.Add(count);
                                 pieChart.Series["Series1"].Points[i].LegendText = item + " - " + count;
@@ -443,7 +430,6 @@ namespace ZalleVo
                         {
                             var c = 0;
                             var start = dtpFrom.Value.Date;
-                            var tempD = dtpFrom.Value.Date;
                             var value = "";
                             while (start <= dtpTo.Value.Date)
                             {
@@ -468,17 +454,15 @@ namespace ZalleVo
                                     command.Parameters.AddWithValue("@itemSubCat", cmbSubcategory.Text);
                                 }
                                 c += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                start = start.AddDays(1);
                             }
                             pieChart.Series["Series1"].Points.Add(c);
                             pieChart.Series["Series1"].Points[0].LegendText = txtbValue.Text + " - " + c;
                             barChart.Series.Add(txtbValue.Text + " - " + c);
                             barChart.Series[0].Points.Add(c);
 
-                            var temp = 0;
+                            var totalCount = 0;
                             start = dtpFrom.Value.Date;
-                            tempD = dtpFrom.Value.Date;
                             while (start <= dtpTo.Value.Date)
                             {
                                 value = start.Day.ToString("00") + "/" + start.Month.ToString("00") + "/" +
@@ -499,16 +483,16 @@ namespace ZalleVo
                                     command.Parameters.AddWithValue("@entryDate", value);
                                     command.Parameters.AddWithValue("@itemSubCat", cmbSubcategory.Text);
                                 }
-                                temp += Convert.ToInt32(command.ExecuteScalar().ToString());
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                totalCount += Convert.ToInt32(command.ExecuteScalar().ToString());
+                                start = start.AddDays(1);
                             }
-                            // temp covers the same category and subcategory scope as c over the
-                            // same days, so temp - c is the rest of that scope within the range.
-                            pieChart.Series["Series1"].Points.Add(temp - c);
-                            pieChart.Series["Series1"].Points[1].LegendText = "Others - " + (temp - c);
-                            barChart.Series.Add("Others - " + (temp - c));
-                            barChart.Series[1].Points.Add(temp - c);
+                            // totalCount covers the same category and subcategory scope as c over
+                            // the same days, so totalCount - c is the rest of that scope within the
+                            // range.
+                            pieChart.Series["Series1"].Points.Add(totalCount - c);
+                            pieChart.Series["Series1"].Points[1].LegendText = "Others - " + (totalCount - c);
+                            barChart.Series.Add("Others - " + (totalCount - c));
+                            barChart.Series[1].Points.Add(totalCount - c);
                         }
                     }
                     else
@@ -574,7 +558,6 @@ namespace ZalleVo
                         {
                             var c = 0;
                             var start = dtpFrom.Value.Date;
-                            var tempD = dtpFrom.Value.Date;
                             var value = "";
                             while (start <= dtpTo.Value.Date)
                             {
@@ -598,8 +581,7 @@ namespace ZalleVo
                                     command.Parameters.AddWithValue("@itemSubCat", cmbSubcategory.Text);
                                     c += Convert.ToInt32(command.ExecuteScalar().ToString());
                                 }
-                                start = tempD.AddDays(1);
-                                tempD = start;
+                                start = start.AddDays(1);
                             }
                             if (cmbSubcategory.Text == "All Subcategory")
                             {
@@ -616,25 +598,23 @@ namespace ZalleVo
                                 barChart.Series[0].Points.Add(c);
                             }
 
-                            // This loop advances tempD2 instead of start. Both hold the same date
-                            // after each pass, so it walks the same days as the loop above.
-                            var temp = 0;
-                            var tempD2 = dtpFrom.Value.Date;
+                            var totalCount = 0;
                             start = dtpFrom.Value.Date;
-                            while (tempD2 <= dtpTo.Value.Date)
+                            while (start <= dtpTo.Value.Date)
                             {
-                                value = tempD2.Day.ToString("00") + "/" + tempD2.Month.ToString("00") + "/" +
-                                        tempD2.Year.ToString("0000");
+                                value = start.Day.ToString("00") + "/" + start.Month.ToString("00") + "/" +
+                                        start.Year.ToString("0000");
                                 command = connection.CreateCommand();
-                                // With no subcategory, temp counts every item per day, so Others
-                                // is the other categories. With a subcategory, temp counts only
-                                // the selected category, so Others is its other subcategories.
+                                // With no subcategory, totalCount counts every item per day, so
+                                // Others is the other categories. With a subcategory, totalCount
+                                // counts only the selected category, so Others is its other
+                                // subcategories.
                                 if (cmbSubcategory.Text == "All Subcategory")
                                 {
                                     command.CommandText = "select count(id) from itemDetails where entryDate=@entryDate;";
                                     command.CommandType = CommandType.Text;
                                     command.Parameters.AddWithValue("@entryDate", value);
-                                    temp += Convert.ToInt32(command.ExecuteScalar().ToString());
+                                    totalCount += Convert.ToInt32(command.ExecuteScalar().ToString());
                                 }
                                 else
                                 {
@@ -642,24 +622,23 @@ namespace ZalleVo
                                     command.CommandType = CommandType.Text;
                                     command.Parameters.AddWithValue("@itemCat", cmbCategory.Text);
                                     command.Parameters.AddWithValue("@entryDate", value);
-                                    temp += Convert.ToInt32(command.ExecuteScalar().ToString());
+                                    totalCount += Convert.ToInt32(command.ExecuteScalar().ToString());
                                 }
-                                tempD2 = start.AddDays(1);
-                                start = tempD2;
+                                start = start.AddDays(1);
                             }
                             if (cmbSubcategory.Text == "All Subcategory")
                             {
-                                pieChart.Series["Series1"].Points.Add(temp - c);
-                                pieChart.Series["Series1"].Points[1].LegendText = "Others category - " + (temp - c);
-                                barChart.Series.Add("Others category - " + (temp - c));
-                                barChart.Series[1].Points.Add(temp - c);
+                                pieChart.Series["Series1"].Points.Add(totalCount - c);
+                                pieChart.Series["Series1"].Points[1].LegendText = "Others category - " + (totalCount - c);
+                                barChart.Series.Add("Others category - " + (totalCount - c));
+                                barChart.Series[1].Points.Add(totalCount - c);
                             }
                             else
                             {
-                                pieChart.Series["Series1"].Points.Add(temp - c);
-                                pieChart.Series["Series1"].Points[1].LegendText = "Others Subcategory - " + (temp - c);
-                                barChart.Series.Add("Others Subcategory - " + (temp - c));
-                                barChart.Series[1].Points.Add(temp - c);
+                                pieChart.Series["Series1"].Points.Add(totalCount - c);
+                                pieChart.Series["Series1"].Points[1].LegendText = "Others Subcategory - " + (totalCount - c);
+                                barChart.Series.Add("Others Subcategory - " + (totalCount - c));
+                                barChart.Series[1].Points.Add(totalCount - c);
                             }
                         }
                     }

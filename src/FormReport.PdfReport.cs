@@ -80,7 +80,7 @@ namespace ZalleVo
                             // Every grid cell must hold a value. A null Value makes ToString throw
                             // and stops the export partway through.
                             pdfCell = new PdfPCell(new Phrase(dc.Value.ToString(), font2));
-                            pdfCell.Border = 0;
+                            pdfCell.Border = PdfPCell.NO_BORDER;
 
                             // row counts data rows only, from 0. The first data row is tinted
                             // AntiqueWhite, and the colours then alternate with white.
@@ -95,14 +95,14 @@ namespace ZalleVo
 
                             if (col == 0)
                             {
-                                // Alignment 1 is Element.ALIGN_CENTER. The first and third columns
-                                // are centred and the wide middle column stays left-aligned.
-                                pdfCell.HorizontalAlignment = 1;
+                                // The first and third columns are centred and the wide middle column
+                                // stays left-aligned.
+                                pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             }
 
                             if (col == 2)
                             {
-                                pdfCell.HorizontalAlignment = 1;
+                                pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             }
 
                             pdfTable.AddCell(pdfCell);
@@ -508,7 +508,7 @@ namespace ZalleVo
                             foreach (DataGridViewCell dc in dr.Cells)
                             {
                                 pdfCell = new PdfPCell(new Phrase(dc.Value.ToString(), font2));
-                                pdfCell.Border = 0;
+                                pdfCell.Border = PdfPCell.NO_BORDER;
 
                                 if (row % 2 == 0)
                                 {
@@ -521,7 +521,7 @@ namespace ZalleVo
 
                                 if (col == 0)
                                 {
-                                    pdfCell.HorizontalAlignment = 1;
+                                    pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 }
 
                                 pdfTable.AddCell(pdfCell);
@@ -581,7 +581,7 @@ namespace ZalleVo
                                 {
                                     pdfCell = new PdfPCell(new Phrase(dc.Value.ToString(), font2));
                                 }
-                                pdfCell.Border = 0;
+                                pdfCell.Border = PdfPCell.NO_BORDER;
 
                                 if (row % 2 == 0)
                                 {
@@ -598,7 +598,7 @@ namespace ZalleVo
                                 // layout columns 2 to 5.
                                 if ((cell == 0) || ((totCol == 10 && cell == 4) || (totCol == 10 && cell == 5) || (totCol == 10 && cell == 6) || (totCol == 10 && cell == 7) || totCol == 8 && cell == 2 || totCol == 8 && cell == 3 || totCol == 8 && cell == 4) || totCol == 8 && cell == 5)
                                 {
-                                    pdfCell.HorizontalAlignment = 1;
+                                    pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 }
 
                                 pdfTable.AddCell(pdfCell);
@@ -684,7 +684,7 @@ namespace ZalleVo
                                 {
                                     pdfCell = new PdfPCell(new Phrase(dc.Value.ToString(), font2));
                                 }
-                                pdfCell.Border = 0;
+                                pdfCell.Border = PdfPCell.NO_BORDER;
 
                                 if (row % 2 == 0)
                                 {
@@ -699,7 +699,7 @@ namespace ZalleVo
                                 // centres column 5.
                                 if (cell == 0 || (lstbReportType.SelectedItem.ToString() == "Overdue Items" && cell == 5))
                                 {
-                                    pdfCell.HorizontalAlignment = 1;
+                                    pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 }
 
                                 pdfTable.AddCell(pdfCell);
@@ -736,7 +736,7 @@ namespace ZalleVo
                             foreach (DataGridViewCell dc in dr.Cells)
                             {                      
                                 pdfCell = new PdfPCell(new Phrase(dc.Value.ToString(), font2));
-                                pdfCell.Border = 0;
+                                pdfCell.Border = PdfPCell.NO_BORDER;
 
                                 if (row % 2 == 0)
                                 {
@@ -751,7 +751,7 @@ namespace ZalleVo
                                 // with three columns and index 3 with four.
                                 if ((cell == 0) || ((totCol == 3 && cell == 2) || (totCol == 4 && cell == 3)))
                                 {
-                                    pdfCell.HorizontalAlignment = 1;
+                                    pdfCell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 }
 
                                 pdfTable.AddCell(pdfCell);

@@ -285,17 +285,17 @@ namespace ZalleVo
                         // Swaps only the file name, e.g. ...\tempReport.pdf becomes
                         // ...\tempPdf.pdf in the same folder.
                         string fName = System.IO.Path.GetFileName(path);  // file Name without directory
-                        string tempFolder = path.Replace(fName, "tempPdf.pdf");    // temp.pdf file directory
+                        string tempPdfPath = path.Replace(fName, "tempPdf.pdf");
 
                         // The original is moved aside so the watermarked bytes can be written back
                         // under the first path, which is the file loaded for printing below.
-                        File.Move(path, tempFolder);
+                        File.Move(path, tempPdfPath);
 
-                        Byte[] ret = File.ReadAllBytes(tempFolder);
+                        Byte[] ret = File.ReadAllBytes(tempPdfPath);
                         BaseFont bf = BaseFont.CreateFont("Helvetica", Encoding.ASCII.EncodingName, false);
                         File.WriteAllBytes(path, AddWatermark(ret, bf));
 
-                        File.Delete(tempFolder);
+                        File.Delete(tempPdfPath);
                     }
 
                     // Only the printer name is taken from the dialog; the copy count is fixed at
@@ -303,7 +303,7 @@ namespace ZalleVo
                     PrinterSettings ps = new PrinterSettings
                     {
                         PrinterName = prtDlg.PrinterSettings.PrinterName,
-                        Copies = (short)1,
+                        Copies = 1,
                         FromPage = 1
                     };
 
