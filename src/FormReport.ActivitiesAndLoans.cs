@@ -204,9 +204,7 @@ namespace ZalleVo
             }
             else
             {
-                // iStart steps one day at a time. iEnd only carries the previous day forward.
                 DateTime iStart = dtpFrom.Value.Date;
-                DateTime iEnd = dtpFrom.Value.Date;
                 string iIssueDate = "";
 
                 // The range includes dtpTo. If dtpFrom is later than dtpTo, the loop never runs
@@ -362,8 +360,7 @@ namespace ZalleVo
 
                     // This advances to the next calendar day. AddDays handles month and year
                     // rollover.
-                    iStart = iEnd.AddDays(1);
-                    iEnd = iStart;
+                    iStart = iStart.AddDays(1);
                 }
             }
 

@@ -41,13 +41,12 @@ namespace ZalleVo
                         // Entry dates are stored as dd/MM/yyyy text, and comparing that text with
                         // < or > would not follow calendar order. So each day in the range gets
                         // its own equality query instead of one range query.
-                        DateTime dayCount = dtpFrom.Value.Date;
-                        DateTime dayTracker = dtpFrom.Value.Date;
+                        DateTime day = dtpFrom.Value.Date;
                         string fromDate = "";
                         SQLiteDataReader rdr;
                         // Both ends of the range are included. If From is later than To, the loop
                         // never runs and the grid gets no rows.
-                        while (dayCount <= dtpTo.Value.Date)
+                        while (day <= dtpTo.Value.Date)
                         {
 
                             // The text is reset on each day so that the date clause appended below
@@ -55,7 +54,7 @@ namespace ZalleVo
                             dataSql = "select " + colFetchList + " from itemDetails";
                             // For day 7 of month 9, this gives "07/09/" followed by the four-digit
                             // year, which matches the stored text exactly.
-                            fromDate = dayCount.Day.ToString("00") + "/" + dayCount.Month.ToString("00") + "/" + dayCount.Year.ToString("0000");
+                            fromDate = day.Day.ToString("00") + "/" + day.Month.ToString("00") + "/" + day.Year.ToString("0000");
                             dataSql = dataSql + " where entryDate=@entryDate";
                             cmd = con.CreateCommand();
                             cmd.CommandText = dataSql;
@@ -85,8 +84,7 @@ namespace ZalleVo
                             rdr.Close();
                             // Advances exactly one calendar day; month and year rollover are
                             // handled by AddDays.
-                            dayCount = dayTracker.AddDays(1);
-                            dayTracker = dayCount;
+                            day = day.AddDays(1);
                         }
 
                     }
@@ -148,11 +146,10 @@ namespace ZalleVo
                     }
                     if (rdbDate.Checked)
                     {
-                        DateTime dayCount = dtpFrom.Value.Date;
-                        DateTime dayTracker = dtpFrom.Value.Date;
+                        DateTime day = dtpFrom.Value.Date;
                         string fromDate = "";
 
-                        while (dayCount <= dtpTo.Value.Date)
+                        while (day <= dtpTo.Value.Date)
                         {
                             // The SQL is rebuilt from scratch on each day, because the filter and
                             // date clauses below are appended with +=. Without this reset, clauses
@@ -162,7 +159,7 @@ namespace ZalleVo
                             {
                                 dataSql = "select " + colFetchList + " from itemDetails where itemCat=@itemCat and itemSubCat=@itemSubCat";
                             }
-                            fromDate = dayCount.Day.ToString("00") + "/" + dayCount.Month.ToString("00") + "/" + dayCount.Year.ToString("0000");
+                            fromDate = day.Day.ToString("00") + "/" + day.Month.ToString("00") + "/" + day.Year.ToString("0000");
                             dataSql = dataSql + " and entryDate=@entryDate";
                             if (chkbFilter.Checked)
                             {
@@ -313,8 +310,7 @@ namespace ZalleVo
                                 }
                             }
                             rdrx.Close();
-                            dayCount = dayTracker.AddDays(1);
-                            dayTracker = dayCount;
+                            day = day.AddDays(1);
                         }
                     }
                     else
@@ -617,13 +613,12 @@ namespace ZalleVo
                 {
                     // Date mode matches each action's own date column against each day in turn, so
                     // one record can appear on three different days.
-                    DateTime dayCount = dtpFrom.Value.Date;
-                    DateTime dayTracker = dtpFrom.Value.Date;
+                    DateTime day = dtpFrom.Value.Date;
                     string fromDate = "";
 
-                    while (dayCount <= dtpTo.Value.Date)
+                    while (day <= dtpTo.Value.Date)
                     {
-                        fromDate = dayCount.Day.ToString("00") + "/" + dayCount.Month.ToString("00") + "/" + dayCount.Year.ToString("0000");
+                        fromDate = day.Day.ToString("00") + "/" + day.Month.ToString("00") + "/" + day.Year.ToString("0000");
                         cmd = con.CreateCommand();
                         // Date mode runs three queries per borrower per day, one for each action
                         // type. For example, 50 borrowers over 30 days gives 50 × 30 × 3 = 4,500
@@ -689,8 +684,7 @@ namespace ZalleVo
                         rdrBrrId.Close();
                         // The range end is read again on every pass, so a change to To while
                         // DoEvents runs moves the stopping point.
-                        dayCount = dayTracker.AddDays(1);
-                        dayTracker = dayCount;
+                        day = day.AddDays(1);
                     }
                 }
 

@@ -100,7 +100,6 @@ namespace ZalleVo {
       }
       else {
         var date1 = dtpFrom.Value.Date;
-        var date2 = dtpFrom.Value.Date;
         string dateReport = "";
         while (date1 <= dtpTo.Value.Date) {
           // Stored dates are text in dd/MM/yyyy form and are matched by exact string equality, so
@@ -173,11 +172,9 @@ namespace ZalleVo {
             Application.DoEvents();
           }
 
-          // date2 trails date1, so together these two lines advance the walk by exactly one
-          // calendar day. The range includes both ends, and if From is later than To the loop
-          // never runs and all totals stay zero.
-          date1 = date2.AddDays(1);
-          date2 = date1;
+          // This advances the walk by exactly one calendar day. The range includes both ends,
+          // and if From is later than To the loop never runs and all totals stay zero.
+          date1 = date1.AddDays(1);
         }
       }
 
@@ -288,7 +285,6 @@ namespace ZalleVo {
       }
       else {
         var date1 = dtpFrom.Value.Date;
-        var date2 = dtpFrom.Value.Date;
         string dateReport = "";
         while (date1 <= dtpTo.Value.Date) {
           dateReport = date1.Day.ToString("00") + "/" + date1.Month.ToString("00") + "/" + date1.Year.ToString("0000");
@@ -352,8 +348,7 @@ namespace ZalleVo {
           }
           rdr.Close();
 
-          date1 = date2.AddDays(1);
-          date2 = date1;
+          date1 = date1.AddDays(1);
         }
       }
       // Looks up each grid row's title by the accession held in column 2 and writes it into column
@@ -477,7 +472,6 @@ namespace ZalleVo {
           // The day walk restarts from the From date for each item, giving one query triple per
           // item per day.
           var date1 = dtpFrom.Value.Date;
-          var date2 = dtpFrom.Value.Date;
           string dateReport = "";
           while (date1 <= dtpTo.Value.Date) {
             dateReport = date1.Day.ToString("00") + "/" + date1.Month.ToString("00") + "/" + date1.Year.ToString("0000");
@@ -536,8 +530,7 @@ namespace ZalleVo {
             }
             rdr.Close();
 
-            date1 = date2.AddDays(1);
-            date2 = date1;
+            date1 = date1.AddDays(1);
           }
         }
 

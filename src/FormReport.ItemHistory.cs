@@ -125,7 +125,6 @@ namespace ZalleVo
             else
             {
                 DateTime date = dtpFrom.Value.Date;
-                DateTime date1 = dtpFrom.Value.Date;
                 string dt1 = "";
                 // The loop walks one day at a time, and both ends are included. A From date after
                 // the To date adds no rows. For example, From day 1 to day 3 gives three passes,
@@ -203,9 +202,7 @@ namespace ZalleVo
                         ttlReturned++;
                         Application.DoEvents();
                     }
-                    // date1 always equals date here, so each pass advances exactly one day.
-                    date = date1.AddDays(1);
-                    date1 = date;
+                    date = date.AddDays(1);
                 }
             }
             lblInfo1.Visible = true;
@@ -329,7 +326,6 @@ namespace ZalleVo
             {
                 //from date to date
                 DateTime date = dtpFrom.Value.Date;
-                DateTime date1 = dtpFrom.Value.Date;
                 string dt = "";
                 // Same inclusive day-by-day walk as the category report, with three queries per
                 // day.
@@ -396,9 +392,7 @@ namespace ZalleVo
                     }
                     sqliteReaader.Close();
                     
-                    // date1 always equals date here, so each pass advances exactly one day.
-                    date = date1.AddDays(1);
-                    date1 = date;
+                    date = date.AddDays(1);
                 }
             }
 

@@ -348,7 +348,6 @@ namespace ZalleVo
                 // inclusive. If From is later than To, the loop never runs and no borrower is
                 // ranked.
                 DateTime rDate = dtpFrom.Value.Date;
-                DateTime incrementDate = dtpFrom.Value.Date;
                 string filterDate = "";
                 DataRow[] foundRow;
                 int count = 0;
@@ -407,8 +406,7 @@ namespace ZalleVo
                     }
                     sqliteDtr.Close();
                     // Advances exactly one calendar day per pass.
-                    rDate = incrementDate.AddDays(1);
-                    incrementDate = rDate;
+                    rDate = rDate.AddDays(1);
                 }
                 if (dataT.Rows.Count > 0)
                 {
@@ -611,7 +609,6 @@ namespace ZalleVo
                             // column separately. A loan issued and returned on the same day adds 1
                             // to each count.
                             DateTime rDate = dtpFrom.Value.Date;
-                            DateTime incrementDate = dtpFrom.Value.Date;
                             string filterDate = "";
                             while (rDate <= dtpTo.Value.Date)
                             {
@@ -619,8 +616,7 @@ namespace ZalleVo
                                 ttlIssued += dataTable.AsEnumerable().Where(x => x["issueDate"].ToString() == filterDate).ToList().Count();
                                 ttlReissue += dataTable.AsEnumerable().Where(x => x["reissuedDate"].ToString() == filterDate).ToList().Count();
                                 ttlReturned += dataTable.AsEnumerable().Where(x => x["returnDate"].ToString() == filterDate).ToList().Count();
-                                rDate = incrementDate.AddDays(1);
-                                incrementDate = rDate;
+                                rDate = rDate.AddDays(1);
                             }
                         }
                         // All Transactions keeps a title even when its range total is 0, while a

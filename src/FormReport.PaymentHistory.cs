@@ -182,8 +182,6 @@ namespace ZalleVo
             else
             {
                 DateTime dtStart = dtpFrom.Value.Date;
-                // dtEnd only serves as the step to the next day.
-                DateTime dtEnd = dtpFrom.Value.Date;
 
                 string startDt = "";
                 // Stored dates are dd/MM/yyyy text, which does not order by year first, so a range
@@ -287,8 +285,7 @@ namespace ZalleVo
                         }
                         sdr.Close();
                     }
-                    dtEnd = dtStart.AddDays(1);
-                    dtStart = dtEnd;
+                    dtStart = dtStart.AddDays(1);
                 }
                 // The name lookup runs once after the loop, since every row belongs to the same
                 // member.

@@ -377,12 +377,12 @@ namespace ZalleVo
                     // entryDate is dd/MM/yyyy text, so each day of the range is matched exactly.
                     cmd.CommandText = dataSql + (cmbCategory.Text == "All Category" ? " where" : " and") + " entryDate=@entryDate";
                     SQLiteParameter entryDate = cmd.Parameters.AddWithValue("@entryDate", "");
-                    DateTime dayCount = dtpFrom.Value.Date;
-                    while (dayCount <= dtpTo.Value.Date)
+                    DateTime day = dtpFrom.Value.Date;
+                    while (day <= dtpTo.Value.Date)
                     {
-                        entryDate.Value = dayCount.Day.ToString("00") + "/" + dayCount.Month.ToString("00") + "/" + dayCount.Year.ToString("0000");
+                        entryDate.Value = day.Day.ToString("00") + "/" + day.Month.ToString("00") + "/" + day.Year.ToString("0000");
                         AddBorrowerRows(cmd);
-                        dayCount = dayCount.AddDays(1);
+                        day = day.AddDays(1);
                     }
                 }
                 else
